@@ -1,0 +1,174 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+using GooglePlayGames;
+using UnityEngine.SocialPlatforms;
+using AntiCheat.GuardedTypes;
+
+/// <summary>
+/// Times a race in whole milliseconds, tracks best lap, and saves or posts the result by mode (1
+/// best lap, 2 total time).
+/// </summary>
+public class LapTimes : MonoBehaviour {
+
+    public Text total;
+    public Text currentLap;
+    public Text lastLap;
+    public Text bestLap;
+    public string leaderboard;
+    public string pBCryptoKey;
+    public string pBKey;
+    public string modeKey;
+    
+    //time in milli seconds
+    GuardedInt totalTime;
+    GuardedInt totalLapTime;
+    GuardedInt currentLapTime;
+    int lastLapTime;
+    GuardedInt bestLapTime;
+    bool timer = false;
+    GuardedInt mode;
+
+    void Awake() {
+        if(GuardedPref.ValidData("OnlineMode", modeKey)) {
+            // If the stored mode is missing or fails its check, mode stays at its default, so
+            // neither mode 1 nor mode 2 behaviour applies.
+            mode = (GuardedInt)Int32.Parse(GuardedPref.GetString("OnlineMode", modeKey, "0")); //0 if these don't work
+        }
+        // Each guarded value gets its key before its first assignment below.
+        bestLapTime.SetNewKey();
+        totalLapTime.SetNewKey();
+        currentLapTime.SetNewKey();
+        totalTime.SetNewKey();
+
+        // no valid key at start
+        bestLapTime = (GuardedInt)Int32.MaxValue;
+        currentLap.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
+        lastLap.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
+
+        //shows the personal best time from the start
+        if((int)mode == 1 && GuardedPref.HasKey(pBKey, pBCryptoKey) && GuardedPref.ValidData(pBKey, pBCryptoKey)) {
+            bestLap.text = ScoreToString(Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString())));
+        }
+        else {
+            bestLap.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
+        }
+
+        if(total != null) {
+            total.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
+        }
+    }
+    void Update() {
+        //update lap timer
+        if(timer) {
+            // Each frame's elapsed time is floored to milliseconds, so totals can run slightly
+            // under real time at high frame rates.
+            totalTime = (GuardedInt)((int)totalTime + Mathf.FloorToInt(Time.deltaTime * 1000));
+            if(total != null) {
+                int mn = ((int)totalTime / 1000 / 60) % 60;
+                int sc = ((int)totalTime / 1000) % 60;
+                int ms = ((int)totalTime / 10) % 100;
+                total.text = String.Format("{0:00}:{1:00}.{2:00}", mn, sc, ms);
+            }
+
+            // Current lap is derived from total minus completed laps rather than counted
+            // separately, so the two can never drift apart.
+            currentLapTime = (GuardedInt)((int)totalTime - (int)totalLapTime); //This is important
+
+            currentLap.text = ScoreToString((int)currentLapTime);
+        }
+    }
+
+    public void EndOFLap() {
+        if(timer) {
+            // Reset Timers
+            totalLapTime = (GuardedInt)((int)totalLapTime + (int)currentLapTime);
+            lastLapTime = (int)currentLapTime;
+
+            //change last lap text
+            lastLap.text = ScoreToString(lastLapTime);
+
+            // checks to see if time is faster than best time and sets textbox if so
+            if((int)currentLapTime < (int)bestLapTime) {
+                // need this check so that if it hacks all variables are set and can't change individualy
+                if(currentLapTime.IsValid() && totalTime.IsValid() && totalLapTime.IsValid()) {
+                    bestLapTime = currentLapTime;
+                }
+                bestLap.text = currentLap.text;
+            }
+            currentLapTime = (GuardedInt)0;
+        }
+    }
+
+    public void StartTimer() {
+        timer = true;
+    }
+
+    public void StopTimer() {
+        timer = false;
+    }
+
+    /// <summary>
+    /// Saves and reports a new personal best when the run beats the stored value; a missing entry
+    /// compares against Int32.MaxValue.
+    /// </summary>
+    public bool NewBestTimeSet() {
+        if((int)mode == 1 && bestLapTime.IsValid()) {
+            if((int)bestLapTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
+                GuardedPref.SetString(pBKey, bestLapTime.ToString(), pBCryptoKey);
+                return true;
+            }
+        }
+        if((int)mode == 2 && totalTime.IsValid()) {
+            if((int)totalTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
+                GuardedPref.SetString(pBKey, totalTime.ToString(), pBCryptoKey);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void PostScore() {
+        if((int)mode == 1) {
+            if(PlayGamesPlatform.Instance.localUser.authenticated && bestLapTime.IsValid()) {
+                PlayGamesPlatform.Instance.ReportScore((int)bestLapTime, leaderboard, (sucssecse) => {
+                    return;
+                });
+            }
+        }
+        else if((int)mode == 2) {
+            if(PlayGamesPlatform.Instance.localUser.authenticated && totalTime.IsValid()) {
+                PlayGamesPlatform.Instance.ReportScore((int)totalTime, leaderboard, (sucssecse) => {
+                    return;
+                });
+            }
+        }
+    }
+
+    string ScoreToString(int score) {
+        int mn = (score / 1000 / 60) % 60;
+        int sc = (score / 1000) % 60;
+        int ms = (score / 10) % 100;
+        return String.Format("{0:00}:{1:00}.{2:00}", mn, sc, ms);
+    }
+    public int Mode {
+        get {
+            return (int)mode;
+        }
+    }
+    public string ShootoutBest {
+        get {
+            return ScoreToString(Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString())));
+        }
+    }
+    public string ShootoutCurrent {
+        get {
+            return ScoreToString((int)totalTime);
+        }
+    }
+
+    public void ShowLeaderboard() {
+        PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboard);
+    }
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections;
+
+public class ResetVehicle : MonoBehaviour
+{
+    public Transform[] safePoints;
+
+    private AIcar AIcar;
+    public float speed;
+    public float sec;
+    /// <summary>
+    /// Resets the car only if it is still slow three seconds after being triggered.
+    /// </summary>
+    IEnumerator resetcar()
+    {
+        yield return new WaitForSeconds(3f);
+        if (speed <= 1)
+        {
+            ResetCar();
+
+
+        }
+
+        else
+        {
+            StopCoroutine(resetcar());
+        }
+
+
+    }
+    void Update()
+    {
+        sec += Time.deltaTime;
+        speed = gameObject.GetComponent<AIcar>().mySpeed;
+
+        // Update starts a new coroutine every frame while the car is slow after five seconds, so
+        // several resets can follow in a row.
+        if (speed <= 1 & sec > 5)
+        {
+            StartCoroutine(resetcar());
+        }
+
+    }
+
+    /// <summary>
+    /// Moves the car to the nearest safe point, including its rotation; an empty safePoints array
+    /// leaves closest null and throws.
+    /// </summary>
+    void ResetCar()
+    {
+        Transform closest = null;
+        float minDist = 1e10f;
+        Vector3 currPos = transform.position;
+        foreach (Transform t in safePoints)
+        {
+            float dist = Vector3.Distance(currPos, t.position);
+            if (dist < minDist)
+            {
+                minDist = dist;
+                closest = t;
+            }
+        }
+        transform.position = closest.position;
+        transform.rotation = closest.rotation;
+    }
+}
