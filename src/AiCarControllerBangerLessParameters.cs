@@ -146,7 +146,7 @@ public class AiCarControllerBangerLessParameters : MonoBehaviour
         if (!Navigate)
         {
             // Engine stops, speed goes to zero, not much else does anything.
-            GetComponent<RespawnaidragforceBanger>().enabled = false;
+            GetComponent<ResetVehicle>().enabled = false;
             GetComponent<WaypointProgressTrackerBanger>().enabled = false;
 
             horizontalInput = -0.25f;

@@ -279,7 +279,7 @@ public class AiCarControllerBangertestBD : MonoBehaviour
     {
 
         Reverseie = true;
-        GetComponent<WaypointProgressTrackerBanger0712>().enabled = false;
+        GetComponent<WaypointProgressTrackerBanger>().enabled = false;
         Navigate = false;
         // -4 is beyond the normal input range, so reverse torque is four times the forward torque
         // for the same engineTorque.
@@ -288,7 +288,7 @@ public class AiCarControllerBangertestBD : MonoBehaviour
         yield return new WaitForSeconds(.5f);
         Reverseie = false;
         yield return new WaitForSeconds(.25f);
-        GetComponent<WaypointProgressTrackerBanger0712>().enabled = true;
+        GetComponent<WaypointProgressTrackerBanger>().enabled = true;
         // Clearing stucktime stops an immediate second reverse when navigation resumes.
         stucktime = 0;
         Navigate = true;
@@ -299,14 +299,14 @@ public class AiCarControllerBangertestBD : MonoBehaviour
     {
 
         Reverseie = true;
-        GetComponent<WaypointProgressTrackerBanger0712>().enabled = false;
+        GetComponent<WaypointProgressTrackerBanger>().enabled = false;
         Navigate = false;
         verticalInput = -4;
         horizontalInput = 1;
         yield return new WaitForSeconds(.5f);
         Reverseie = false;
         yield return new WaitForSeconds(.25f);
-        GetComponent<WaypointProgressTrackerBanger0712>().enabled = true;
+        GetComponent<WaypointProgressTrackerBanger>().enabled = true;
         stucktime = 0;
         Navigate = true;
 

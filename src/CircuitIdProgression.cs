@@ -16,7 +16,7 @@ public class CircuitIdProgression : MonoBehaviour {
 	public int circuitid;
 	public int grade;
 	public bool showonce = true;
-	LapCounterBD LapCounter;
+	LapCounter LapCounter;
 	releasecars releasecars;
 	positions1BD positions1;
 	public float playerlap;
@@ -237,7 +237,7 @@ public class CircuitIdProgression : MonoBehaviour {
 	}
 
 	void End(){
-		playerlap = player.GetComponent<LapCounterBD> ().lap;
+		playerlap = player.GetComponent<LapCounter> ().lap;
 		// A result counts only once the player's lap has reached totallaps. Before that, neither
 		// winner nor looser starts.
 		leader = positionsobj.GetComponent<positions1BD> ().WonRace ();

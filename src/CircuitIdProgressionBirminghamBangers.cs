@@ -17,7 +17,7 @@ public class CircuitIdProgressionBirminghamBangers : MonoBehaviour {
 	public int circuitid;
 	public int grade;
 	public bool showonce = true;
-	LapCounterBD LapCounter;
+	LapCounter LapCounter;
 	releasecars releasecars;
 	positions1BD positions1;
 	public float playerlap;
@@ -227,7 +227,7 @@ public class CircuitIdProgressionBirminghamBangers : MonoBehaviour {
 	void Update () {
 		// Read again every frame, because the win and loss checks below depend on the current lap
 		// and position.
-		playerlap = player.GetComponent<LapCounterBD> ().lap;
+		playerlap = player.GetComponent<LapCounter> ().lap;
 		leader = positionsobj.GetComponent<positions1BD> ().first;
 		if (given == true) {
 			pause.SetActive(false);

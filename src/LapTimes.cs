@@ -152,9 +152,10 @@ public class LapTimes : MonoBehaviour {
         int ms = (score / 10) % 100;
         return String.Format("{0:00}:{1:00}.{2:00}", mn, sc, ms);
     }
-    public int Mode {
+    public enum RaceMode { Normal = 0, Shootout = 2 }
+    public RaceMode Mode {
         get {
-            return (int)mode;
+            return (RaceMode)(int)mode;
         }
     }
     public string ShootoutBest {

@@ -5,7 +5,7 @@ public class ResetVehicle : MonoBehaviour
 {
     public Transform[] safePoints;
 
-    private AIcar AIcar;
+    private AiCarControllerBangerLessParameters AIcar;
     public float speed;
     public float sec;
     /// <summary>
@@ -31,7 +31,7 @@ public class ResetVehicle : MonoBehaviour
     void Update()
     {
         sec += Time.deltaTime;
-        speed = gameObject.GetComponent<AIcar>().mySpeed;
+        speed = gameObject.GetComponent<AiCarControllerBangerLessParameters>().speed;
 
         // Update starts a new coroutine every frame while the car is slow after five seconds, so
         // several resets can follow in a row.

@@ -24,8 +24,7 @@ public class swapCamerasBD : MonoBehaviour
 
 
     /// <summary>
-    /// Not loaded from PlayerPrefs here, so it must be set from outside for views 3 and 4 to
-    /// unlock.
+    /// Loaded from PlayerPrefs in Start; views 3 and 4 unlock once it is above 0.
     /// </summary>
     public int EuropeanA;
     private string EuropeanKey = "European";
@@ -35,6 +34,7 @@ public class swapCamerasBD : MonoBehaviour
 	void Start () {
         // Caps the game at 30 frames per second for every scene that has this component.
         Application.targetFrameRate = 30;
+        EuropeanA = PlayerPrefs.GetInt(EuropeanKey, 0);
         // The saved view is restored, and 1 is the default when nothing has been saved.
         Cameranumber = PlayerPrefs.GetFloat("camera", Cameranumber);
 	}
