@@ -1,3 +1,4 @@
+using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,9 +26,41 @@ public abstract class SceneTest
         return go;
     }
 
-    protected static T Add<T>(GameObject go) where T : Component
+    /// <summary>
+    /// T on an inactive object, with its empty object, text, transform, camera, wheel and sound
+    /// fields filled as the inspector would; the test activates it once its other fields are set.
+    /// </summary>
+    protected static T Build<T>(string name = "obj", string tag = "Untagged") where T : Component
     {
-        return go.AddComponent<T>();
+        T c = Make(name, tag).AddComponent<T>();
+        foreach (FieldInfo f in typeof(T).GetFields())
+        {
+            if (f.GetValue(c) != null)
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(GameObject))
+            {
+                f.SetValue(c, new GameObject(f.Name));
+            }
+            else if (f.FieldType == typeof(Transform))
+            {
+                f.SetValue(c, new GameObject(f.Name).transform);
+            }
+            else if (f.FieldType == typeof(Text) || f.FieldType == typeof(Camera) || f.FieldType == typeof(WheelCollider) || f.FieldType == typeof(AudioSource))
+            {
+                f.SetValue(c, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType).Invoke(new GameObject(f.Name), null));
+            }
+        }
+        return c;
+    }
+
+    protected static void Activate(params Component[] components)
+    {
+        foreach (Component c in components)
+        {
+            c.gameObject.SetActive(true);
+        }
     }
 
     protected static Text NewText(string name = "text")
@@ -40,7 +73,7 @@ public abstract class SceneTest
         return new GameObject(name);
     }
 
-    protected static void Run(float seconds, float step = 0.1f)
+    protected static void Run(float seconds, float step = 0.25f)
     {
         for (int i = 0; i < System.Math.Round(seconds / step); i++)
         {
