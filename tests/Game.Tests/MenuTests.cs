@@ -191,8 +191,7 @@ public class MenuTests : SceneTest
         menu.Leaderboards();
         Assert.Null(PlayGamesPlatform.Instance.shownLeaderboard);
 
-        PlayGamesPlatform.Instance.localUser.Authenticate(ok => { });
-        Run(0.25f);
+        SignIn();
         menu.Leaderboards();
         Assert.Equal("", PlayGamesPlatform.Instance.shownLeaderboard);
 

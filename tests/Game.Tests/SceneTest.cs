@@ -15,6 +15,7 @@ public abstract class SceneTest
         Host.Reset();
         PlayGamesPlatform.Instance.SignOut();
         PlayGamesPlatform.Instance.offline = false;
+        PlayGamesPlatform.Instance.shownLeaderboard = null;
     }
 
     /// <summary>An inactive object, as a loading scene holds it while its fields are set.</summary>
@@ -32,7 +33,11 @@ public abstract class SceneTest
     /// </summary>
     protected static T Build<T>(string name = "obj", string tag = "Untagged") where T : Component
     {
-        T c = Make(name, tag).AddComponent<T>();
+        return Fill(Make(name, tag).AddComponent<T>());
+    }
+
+    protected static T Fill<T>(T c) where T : Component
+    {
         foreach (FieldInfo f in typeof(T).GetFields())
         {
             if (f.GetValue(c) != null)
@@ -68,9 +73,21 @@ public abstract class SceneTest
         return new GameObject(name).AddComponent<Text>();
     }
 
-    protected static GameObject On(string name = "ui")
+    protected static void SignIn()
     {
-        return new GameObject(name);
+        PlayGamesPlatform.Instance.localUser.Authenticate(ok => { });
+        Run(0.25f);
+    }
+
+    /// <summary>The player's score on a board, as the service answers it; -1 when there is none.</summary>
+    protected static long PlayerScore(string board)
+    {
+        long score = -1;
+        PlayGamesPlatform.Instance.LoadScores(board, GooglePlayGames.BasicApi.LeaderboardStart.PlayerCentered, 1,
+            GooglePlayGames.BasicApi.LeaderboardCollection.Public, GooglePlayGames.BasicApi.LeaderboardTimeSpan.AllTime,
+            data => score = data.Valid ? data.PlayerScore.value : -1);
+        Run(0.25f);
+        return score;
     }
 
     protected static void Run(float seconds, float step = 0.25f)
