@@ -202,11 +202,9 @@ public class OnlineChamp : MonoBehaviour {
                 }
                 scorePosted = score;
                 PlayGamesPlatform.Instance.ReportScore(score, leaderboard, PostCallBack);
-                // The new-best flag is set locally at send time and never cleared here, so it
-                // stays true for later posts in this session.
-                if(score < pbScore) {
-                    _setNewScore = true;
-                }
+                // The new-best flag is set locally at send time, from this post's comparison with the
+                // cached personal best.
+                _setNewScore = score < pbScore;
             }
             else {
                 // checks its valid, as it could be changed offline to get a free time

@@ -123,29 +123,32 @@ namespace GooglePlayGames
 			Answer(() => callback(posted));
 		}
 
+		/// <summary>The page is read when the answer comes, so a player signed out by then gets an invalid one.</summary>
 		public void LoadScores(string board, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
 			LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
 		{
-			List<Score> rows = new List<Score>();
-			foreach (KeyValuePair<string, long> entry in Board(board))
-			{
-				rows.Add(new Score { value = entry.Value, userID = entry.Key });
-			}
-			rows.Sort((a, b) => a.value.CompareTo(b.value));
-			for (int i = 0; i < rows.Count; i++)
-			{
-				rows[i].rank = i + 1;
-			}
-			Score mine = rows.Find(r => r.userID == user.id);
-			LeaderboardScoreData data = new LeaderboardScoreData();
-			data.Valid = user.authenticated && (start == LeaderboardStart.TopScores || mine != null);
-			if (data.Valid)
-			{
-				int first = start == LeaderboardStart.TopScores ? 0 : Math.Max(0, rows.IndexOf(mine) - (rowCount - 1) / 2);
-				data.Scores = rows.GetRange(first, Math.Min(rowCount, rows.Count - first)).ToArray();
-				data.PlayerScore = mine;
-			}
-			Answer(() => callback(data));
+			Answer(() => {
+				List<Score> rows = new List<Score>();
+				foreach (KeyValuePair<string, long> entry in Board(board))
+				{
+					rows.Add(new Score { value = entry.Value, userID = entry.Key });
+				}
+				rows.Sort((a, b) => a.value.CompareTo(b.value));
+				for (int i = 0; i < rows.Count; i++)
+				{
+					rows[i].rank = i + 1;
+				}
+				Score mine = rows.Find(r => r.userID == user.id);
+				LeaderboardScoreData data = new LeaderboardScoreData();
+				data.Valid = user.authenticated && (start == LeaderboardStart.TopScores || mine != null);
+				if (data.Valid)
+				{
+					int first = start == LeaderboardStart.TopScores ? 0 : Math.Max(0, rows.IndexOf(mine) - (rowCount - 1) / 2);
+					data.Scores = rows.GetRange(first, Math.Min(rowCount, rows.Count - first)).ToArray();
+					data.PlayerScore = mine;
+				}
+				callback(data);
+			});
 		}
 
 		public void LoadUsers(string[] userIds, Action<IUserProfile[]> callback)

@@ -10,6 +10,9 @@ using Xunit;
 /// <summary>Each test starts from empty PlayerPrefs, a fresh scene and a signed-out player.</summary>
 public abstract class SceneTest
 {
+    /// <summary>A leaderboard of this test's own: the service keeps its boards for the process.</summary>
+    protected readonly string board = "board " + System.Guid.NewGuid();
+
     protected SceneTest()
     {
         Host.Reset();

@@ -116,7 +116,7 @@ public class TimingTests : SceneTest
         Assert.Equal("20.000 Fastest", player.lastlaptime.text);
     }
 
-    static LapTimes Timing(string online, GameObject on = null, int mode = 1)
+    LapTimes Timing(string online, GameObject on = null, int mode = 1)
     {
         if (online != null)
         {
@@ -126,7 +126,7 @@ public class TimingTests : SceneTest
         lapTimes.modeKey = "modekey";
         lapTimes.pBKey = "pB";
         lapTimes.pBCryptoKey = "pbkey";
-        lapTimes.leaderboard = "board" + mode;
+        lapTimes.leaderboard = board + mode;
         return lapTimes;
     }
 
@@ -198,9 +198,9 @@ public class TimingTests : SceneTest
         Assert.True(lapTimes.NewBestTimeSet());
         Assert.Equal("30000", GuardedPref.GetString("pB", "pbkey"));
         lapTimes.PostScore();
-        Assert.Equal(30000, PlayerScore("board1"));
+        Assert.Equal(30000, PlayerScore(board + 1));
         lapTimes.ShowLeaderboard();
-        Assert.Equal("board1", PlayGamesPlatform.Instance.shownLeaderboard);
+        Assert.Equal(board + 1, PlayGamesPlatform.Instance.shownLeaderboard);
     }
 
     [Fact]
@@ -224,7 +224,7 @@ public class TimingTests : SceneTest
     }
 
     /// <summary>A race of the given laps in seconds, with the timer stopped after the last.</summary>
-    static LapTimes Race(string online, int mode, params float[] laps)
+    LapTimes Race(string online, int mode, params float[] laps)
     {
         LapTimes lapTimes = Activated(Timing(online, null, mode));
         lapTimes.StartTimer();
@@ -262,12 +262,12 @@ public class TimingTests : SceneTest
         Race("00002", 2, 40f).PostScore();
         Run(0.25f);
         SignIn();
-        Assert.Equal(-1, PlayerScore("board1"));
-        Assert.Equal(-1, PlayerScore("board2"));
+        Assert.Equal(-1, PlayerScore(board + 1));
+        Assert.Equal(-1, PlayerScore(board + 2));
 
         Race("0001", 1, 40f, 35f, 50f).PostScore();
         Race("00002", 2, 30f, 31f).PostScore();
-        Assert.Equal(35000, PlayerScore("board1"));
-        Assert.Equal(61000, PlayerScore("board2"));
+        Assert.Equal(35000, PlayerScore(board + 1));
+        Assert.Equal(61000, PlayerScore(board + 2));
     }
 }
