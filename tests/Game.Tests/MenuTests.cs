@@ -185,7 +185,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void LeaderboardsOpenOnlyWhenSignedInAndLinksOpen()
+    public void LeaderboardsOpenOnlyWhenSignedInAndTheOtherButtonsWork()
     {
         MainMenuRD menu = OnlineModeMenu();
         menu.Leaderboards();
@@ -199,6 +199,12 @@ public class MenuTests : SceneTest
         Assert.StartsWith("https://www.facebook.com/", Application.lastURL);
         menu.rateit();
         Assert.DoesNotContain("facebook", Application.lastURL);
+        menu.exit();
+        Assert.True(Application.quitRequested);
+        Application.LoadLevel("OnlineMenu");
+        OnlineModeMenu().restart();
+        Assert.Equal("OnlineMenu", Application.loadedLevelName);
+        Assert.Equal(1, Application.loadedLevel);
     }
 
     [Fact]
