@@ -116,8 +116,8 @@ public class OnlineChamp : MonoBehaviour {
     void AuthCallBack(bool success) {
         GameObject raceManager = GameObject.FindGameObjectWithTag("RaceManager");
         if(success) {
-            //tries to send cached off score if it needs to
-            if(GuardedPref.GetString("SavedTime", savedCryptoKey, "0") != "0") {
+            //tries to send cached off score if it needs to; a stored one that fails its check reads as "0", so it is looked for too
+            if(GuardedPref.GetString("SavedTime", savedCryptoKey, "0") != "0" || (GuardedPref.HasKey("SavedTime", savedCryptoKey) && !GuardedPref.ValidData("SavedTime", savedCryptoKey))) {
                 //checks its valid, as it could be changed offline to get a free time
                 if(GuardedPref.ValidData("SavedTime", savedCryptoKey)) {
                     PostScore(PostScoreCallBack, true);

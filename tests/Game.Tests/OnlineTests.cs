@@ -159,14 +159,15 @@ public class OnlineTests : SceneTest
     }
 
     [Fact]
-    public void TamperedSavedTimeIsNotPosted()
+    public void TamperedSavedTimeIsClearedNotPosted()
     {
         GuardedPref.SetString("SavedTime", "1000", "sk");
         string stored = GuardedPref.EncryptKey("SavedTime", "sk");
         PlayerPrefs.SetString(stored, "A" + PlayerPrefs.GetString(stored).Substring(1));
         Menu();
         Assert.Equal(-1, PlayerScore(board));
-        Assert.Equal("0", GuardedPref.GetString("SavedTime", "sk", "0"));
+        Assert.True(GuardedPref.ValidData("SavedTime", "sk"));
+        Assert.Equal("0", GuardedPref.GetString("SavedTime", "sk"));
     }
 
     [Fact]
