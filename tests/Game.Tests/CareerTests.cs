@@ -263,8 +263,8 @@ public class CareerTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("BirminghamBanger"));
     }
 
-    [Fact]
-    public void SecondCircuitConfirmsALossOnlyIfThePlayerIsStillNotFirst()
+    /// <summary>On the second circuit at grade 1, the player finishes the race just after the other car.</summary>
+    static Race SecondOnTheLine()
     {
         Race race = Career(1, "000", true);
         Run(10.5f);
@@ -272,17 +272,19 @@ public class CareerTests : SceneTest
         Run(0.25f);
         Laps(race.player, 2);
         Run(0.25f);
+        return race;
+    }
+
+    [Fact]
+    public void SecondCircuitConfirmsALossOnlyIfThePlayerIsStillNotFirst()
+    {
+        Race race = SecondOnTheLine();
         Laps(race.player, 1);
         Run(0.5f);
         Assert.Equal("Congratulations You Are Up To Blue.", race.banner);
 
         Host.Reset();
-        race = Career(1, "000", true);
-        Run(10.5f);
-        Laps(race.opponent, 2);
-        Run(0.25f);
-        Laps(race.player, 2);
-        Run(0.25f);
+        race = SecondOnTheLine();
         Assert.NotEqual("Try Again.", race.banner);
         Run(0.5f);
         Assert.Equal("Try Again.", race.banner);

@@ -81,6 +81,15 @@ public class TimingTests : SceneTest
         }
     }
 
+    /// <summary>Sector2 now, and the finish line the given seconds later.</summary>
+    static void Lap(float seconds, params Component[] cars)
+    {
+        Touch("Sector2", cars);
+        Run(seconds - 0.25f);
+        Touch("finishline", cars);
+        Run(0.25f);
+    }
+
     [Fact]
     public void LapTimersKeepTheLastAndTheBestLap()
     {
@@ -94,21 +103,12 @@ public class TimingTests : SceneTest
         Touch("finishline", player, ai);
         Run(10f);
         Assert.Equal((0f, 500f), (player.lastlap, player.bestTime));
-        Touch("Sector2", player, ai);
-        Run(9.75f);
-        Touch("finishline", player, ai);
-        Run(0.25f);
+        Lap(10f, player, ai);
         Assert.Equal((30f, 30f), (player.lastlap, player.bestTime));
-        Touch("Sector2", player, ai);
-        Run(19.75f);
-        Touch("finishline", player, ai);
-        Run(0.25f);
+        Lap(20f, player, ai);
         Assert.Equal((20f, 20f), (player.lastlap, player.bestTime));
         Assert.Equal((20f, 20f), (ai.lastlap, ai.bestTime));
-        Touch("Sector2", player, ai);
-        Run(39.75f);
-        Touch("finishline", player, ai);
-        Run(0.25f);
+        Lap(40f, player, ai);
         Assert.Equal((40f, 20f), (player.lastlap, player.bestTime));
         Assert.Equal((40f, 20f), (ai.lastlap, ai.bestTime));
         Run(0.25f);
