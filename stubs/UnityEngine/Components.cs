@@ -86,7 +86,6 @@ namespace UnityEngine
 
 	public class GUIText : Behaviour
 	{
-		public string text = "";
 	}
 }
 
