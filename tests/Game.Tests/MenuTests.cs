@@ -37,14 +37,6 @@ public class MenuTests : SceneTest
         Assert.Equal("MainMenuBangerNEW", Application.loadedLevelName);
     }
 
-    static MainMenuNew MainMenuScene()
-    {
-        MainMenuNew menu = Build<MainMenuNew>();
-        Activate(menu);
-        Run(0.25f);
-        return menu;
-    }
-
     static bool[] Shown(MainMenuNew menu)
     {
         return typeof(MainMenuNew).GetFields().Where(f => f.FieldType == typeof(GameObject))
@@ -54,7 +46,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void MainMenuScreensShowTheirPanelsAndMainMenuPutsStartsLayoutBack()
     {
-        MainMenuNew menu = MainMenuScene();
+        MainMenuNew menu = Started<MainMenuNew>();
         bool[] start = Shown(menu);
         Assert.True(menu.mainmenuscreen.activeSelf && menu.exitgame.activeSelf && menu.careermode.activeSelf);
         Assert.False(menu.careerscreen.activeSelf || menu.quickrace.activeSelf || menu.optionsscreen.activeSelf);
@@ -85,14 +77,14 @@ public class MenuTests : SceneTest
     [Fact]
     public void OptionsOffersTheChaseCameraOnlyAfterAEuropeanTitle()
     {
-        MainMenuNew menu = MainMenuScene();
+        MainMenuNew menu = Started<MainMenuNew>();
         menu.Options();
         Assert.True(menu.optionsscreen.activeSelf && menu.controlsbt1.activeSelf && menu.changecamerafollow.activeSelf && menu.changecameratopdown.activeSelf);
         Assert.False(menu.changecamerachase.activeSelf);
 
         Host.Reset();
         PlayerPrefs.SetInt("European", 1);
-        menu = MainMenuScene();
+        menu = Started<MainMenuNew>();
         menu.Options();
         Assert.True(menu.changecamerachase.activeSelf);
     }
@@ -100,7 +92,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void ControlsAndCameraChoicesAreSavedAndReadBack()
     {
-        MainMenuNew menu = MainMenuScene();
+        MainMenuNew menu = Started<MainMenuNew>();
         Assert.Equal(0f, menu.controls);
         var presses = new (Action press, string key, float saved)[] {
             (menu.mobile, "controls", 2f), (menu.tablet, "controls", 1f),
@@ -124,12 +116,12 @@ public class MenuTests : SceneTest
             (m => m.ljraceway1(), "dirtoval2"), (m => m.fonetarmac1(), "VenrayFone"), (m => m.career2015a(), "whitetoprace") };
         foreach (var b in buttons)
         {
-            MainMenuNew menu = MainMenuScene();
+            MainMenuNew menu = Started<MainMenuNew>();
             b.press(menu);
             Assert.Equal(b.scene, Application.loadedLevelName);
             Assert.True(menu == null);
         }
-        MainMenuNew links = MainMenuScene();
+        MainMenuNew links = Started<MainMenuNew>();
         links.ukdirt1();
         Assert.Equal("http://www.ukdirt.co.uk/", Application.lastURL);
         links.exitgame1();
@@ -236,14 +228,6 @@ public class MenuTests : SceneTest
         Assert.Equal("IntroRaceDriven", Application.loadedLevelName);
     }
 
-    static swapCamerasBD Cameras()
-    {
-        swapCamerasBD cameras = Build<swapCamerasBD>();
-        Activate(cameras);
-        Run(0.25f);
-        return cameras;
-    }
-
     static Camera Showing(swapCamerasBD c)
     {
         return new[] { c.Camera1, c.Camera2, c.Camera3, c.Camera4 }.Single(camera => camera.enabled);
@@ -253,7 +237,7 @@ public class MenuTests : SceneTest
     public void CameraViewsStepFromTheSavedOneAndSkipTheLockedViews()
     {
         PlayerPrefs.SetFloat("camera", 2f);
-        swapCamerasBD cameras = Cameras();
+        swapCamerasBD cameras = Started<swapCamerasBD>();
         Assert.Equal(30, Application.targetFrameRate);
         Assert.Same(cameras.Camera2, Showing(cameras));
         Assert.True(cameras.driver.activeSelf);
@@ -274,7 +258,7 @@ public class MenuTests : SceneTest
     {
         PlayerPrefs.SetInt("European", 1);
         PlayerPrefs.SetFloat("camera", 2f);
-        swapCamerasBD cameras = Cameras();
+        swapCamerasBD cameras = Started<swapCamerasBD>();
         cameras.Camera();
         Run(0.25f);
         Assert.Same(cameras.Camera3, Showing(cameras));
@@ -287,9 +271,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void ExtrasToggleBetweenOneAndTwoAndPickTheModernParts()
     {
-        turnonoffextras extras = Build<turnonoffextras>();
-        Activate(extras);
-        Run(0.25f);
+        turnonoffextras extras = Started<turnonoffextras>();
         foreach (float expected in new[] { 1f, 2f, 1f })
         {
             extras.addon();
@@ -301,10 +283,7 @@ public class MenuTests : SceneTest
         foreach (float saved in new[] { 2f, 1f })
         {
             PlayerPrefs.SetFloat("extras", saved);
-            OrigOrModern parts = Build<OrigOrModern>();
-            Activate(parts);
-            Run(0.25f);
-            Assert.Equal(saved == 1f, parts.Modern.activeSelf);
+            Assert.Equal(saved == 1f, Started<OrigOrModern>().Modern.activeSelf);
         }
     }
 
@@ -312,15 +291,11 @@ public class MenuTests : SceneTest
     public void CareerResetsPutTheLevelBackToOne()
     {
         PlayerPrefs.SetInt("level", 7);
-        ResetCareer reset = Build<ResetCareer>();
-        Activate(reset);
-        Run(0.25f);
-        reset.Reset();
+        Started<ResetCareer>().Reset();
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
 
         PlayerPrefs.SetInt("level", 7);
-        Activate(Build<ResetCareerCompletion>());
-        Run(0.25f);
+        Started<ResetCareerCompletion>();
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
     }
 
@@ -337,8 +312,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void ScreenIsSetTo400By240FullScreen()
     {
-        Activate(Build<ScreenResoultion>());
-        Run(0.25f);
+        Started<ScreenResoultion>();
         Assert.Equal((400, 240, true), (Screen.width, Screen.height, Screen.fullScreen));
     }
 }

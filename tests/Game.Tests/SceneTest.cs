@@ -63,6 +63,15 @@ public abstract class SceneTest
         return c;
     }
 
+    /// <summary>T built and activated, after its first frame.</summary>
+    protected static T Started<T>() where T : Component
+    {
+        T c = Build<T>();
+        Activate(c);
+        Run(0.25f);
+        return c;
+    }
+
     protected static void Activate(params Component[] components)
     {
         foreach (Component c in components)
