@@ -17,6 +17,11 @@ public class EndOfRace : MonoBehaviour {
 
     string currentTotalTime;
 
+    // The championship is kept from the menu scene; outside one there is none.
+    void Awake() {
+        onlineChamp = FindObjectOfType<OnlineChamp>();
+    }
+
     public void ShowUI() {
         endRaceUI.SetActive(true);
         signInUI.SetActive(false);

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The race order: the player is first while he has completed more laps than every other car, and
-/// the first car to complete totallaps wins the race.
+/// The race order: the player is first once he has completed more laps than every other car, and
+/// stays first while no car has completed more (at equal laps, the car that completed that lap first
+/// stays ahead); the first car to complete totallaps wins the race.
 /// </summary>
 public class positions1BD : MonoBehaviour {
 
@@ -13,11 +14,17 @@ public class positions1BD : MonoBehaviour {
 	LapCounter winner;
 
 	void Update () {
-		first = true;
+		bool ahead = true;
 		foreach (LapCounter car in cars) {
-			if (car.lap >= player.lap) {
+			if (car.lap > player.lap) {
 				first = false;
 			}
+			if (car.lap >= player.lap) {
+				ahead = false;
+			}
+		}
+		if (ahead) {
+			first = true;
 		}
 		NoteWinner ();
 	}

@@ -34,6 +34,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The first component of that type on an active object, or null.</summary>
+		public static T FindObjectOfType<T>() where T : Component
+		{
+			GameObject found = Host.objects.Find(go => go.activeSelf && go.GetComponent<T>() != null);
+			return found == null ? null : found.GetComponent<T>();
+		}
+
 		// As in Unity, a destroyed object compares equal to null.
 		public static bool operator ==(Object a, Object b)
 		{

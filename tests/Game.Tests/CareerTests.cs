@@ -230,9 +230,10 @@ public class CareerTests : SceneTest
         Laps(race.player, 1);
         Run(0.25f);
         Assert.True(race.positions.first);
+        // Level on laps, the car that completed the lap first stays ahead.
         Laps(race.opponent, 1);
         Run(0.25f);
-        Assert.False(race.positions.first);
+        Assert.True(race.positions.first);
         Laps(race.player, 1);
         Run(0.25f);
         Assert.Equal("Congratulations You Are Up To Yellow.", race.banner);
@@ -251,6 +252,10 @@ public class CareerTests : SceneTest
             Run(0.25f);
             Assert.Equal(title.text, race.banner);
             Assert.Equal(title.saved, PlayerPrefs.GetInt("BirminghamBanger"));
+            // An opponent finishing during the wait for the reload leaves the win standing.
+            Laps(race.opponent, 2);
+            Run(1f);
+            Assert.Equal(title.text, race.banner);
         }
 
         Host.Reset();

@@ -35,7 +35,6 @@ public class OnlineTests : SceneTest
     static EndOfRace Finish(OnlineChamp champ, int milliseconds)
     {
         EndOfRace end = Build<EndOfRace>("race manager", "RaceManager");
-        end.onlineChamp = champ;
         foreach (GameObject ui in new[] { end.nextRaceUI, end.leaderboardUI, end.endRaceUI, end.signInUI, end.loading })
         {
             ui.SetActive(false);
