@@ -138,7 +138,7 @@ public class AiCarControllerBangerLessParameters : MonoBehaviour
         if (mphText != null)
         {
             // Sets text of UI with no decimal places
-            mphText.text = verticalInput.ToString("F0") + " MPH";
+            mphText.text = speed.ToString("F0") + " MPH";
         }
 
         // While not navigating, the car coasts with a slight left steer and high drag. Steering,
@@ -213,10 +213,9 @@ public class AiCarControllerBangerLessParameters : MonoBehaviour
         #region MPH Speed
 
 
-        // Overwrites the mph value from Update with metres per second along the car's forward
-        // axis, and it goes negative when reversing. Update and the cornerspeed checks therefore
-        // see different units, depending on which ran last.
-        speed = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward);
+        // Miles per hour along the car's forward axis, as in Update, and it goes negative when
+        // reversing.
+        speed = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) * 2.237f;
 
 
         #endregion

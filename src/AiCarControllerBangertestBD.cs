@@ -383,7 +383,7 @@ public class AiCarControllerBangertestBD : MonoBehaviour
 
 
             // Unlike the speed checks above, this runs even while not navigating, so stucktime
-            // keeps counting during a reverse.
+            // keeps counting during a reverse; a reverse starts only while navigating.
             if (speed < 3)
             {
                 stucktime = stucktime + Time.deltaTime;
@@ -397,13 +397,13 @@ public class AiCarControllerBangertestBD : MonoBehaviour
             // The car only reverses after 20 s into the level, to avoid the start grid. It
             // reverses toward the side it was last steering: maxsteer1 means the waypoint was to
             // the right.
-            if (stucktime > .75f && Time.timeSinceLevelLoad > 20f && maxsteer1 && !finished)
+            if (stucktime > .75f && Time.timeSinceLevelLoad > 20f && maxsteer1 && !finished && Navigate)
             {
                 Navigate = false;
                 StartCoroutine(ReverseLeft());
             }
 
-            if (stucktime > .75f && Time.timeSinceLevelLoad > 20f && maxsteer2 && !finished)
+            if (stucktime > .75f && Time.timeSinceLevelLoad > 20f && maxsteer2 && !finished && Navigate)
             {
                 Navigate = false;
                 StartCoroutine(ReverseRight());
@@ -421,7 +421,7 @@ public class AiCarControllerBangertestBD : MonoBehaviour
         if (mphText != null)
         {
             // Sets text of UI with no decimal places
-            mphText.text = verticalInput.ToString("F0") + " MPH";
+            mphText.text = speed.ToString("F0") + " MPH";
         }
 
 
@@ -509,7 +509,7 @@ public class AiCarControllerBangertestBD : MonoBehaviour
         #region MPH Speed
 
 
-        speed = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward);
+        speed = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) * 2.237f;
 
 
         #endregion

@@ -91,7 +91,7 @@ public class CarControllerNascar : MonoBehaviour
     public Transform reset7;
     public Transform reset8;
     public float carstart;
-    public float offroad;
+    public float offroad = 7;
     public float hitcollision;
     public bool crashgrip = false;
     public bool dirt;
@@ -276,12 +276,13 @@ public class CarControllerNascar : MonoBehaviour
 
         // carstart counts the seconds since the last reset and drives the engine start sequence
         // below. offroad counts down and is topped back up to 7 while the car touches asphalt or a
-        // corkscrew surface. So after 7 seconds with neither, the off-road reset starts, and it is
-        // started again on every frame while offroad stays negative.
+        // corkscrew surface. So after 7 seconds with neither, the off-road reset starts once, and
+        // offroad starts over.
         carstart += Time.deltaTime;
         offroad -= Time.deltaTime;
         if (offroad < 0)
         {
+            offroad = 7;
             StartCoroutine("Resetoffroad");
         }
 
@@ -314,7 +315,10 @@ public class CarControllerNascar : MonoBehaviour
         }
         if (speed > 10 && verticalInput == -1 && ground && corkscrew)
         {
-            playSkidAudio.Play();
+            if (!playSkidAudio.isPlaying)
+            {
+                playSkidAudio.Play();
+            }
             playSkidAudio.volume = 1;
         }            
         else
@@ -413,8 +417,8 @@ public class CarControllerNascar : MonoBehaviour
         if (playerRigidbody != null)
         {
             // 2.237 converts metres per second to miles per hour. For example, 20 m/s is shown as
-            // about 45 MPH. FixedUpdate later overwrites speed with the signed forward speed in
-            // m/s, so its units depend on which method ran last.
+            // about 45 MPH. FixedUpdate works this out again for the steering, then overwrites
+            // speed with the signed forward speed in m/s.
             speed = playerRigidbody.velocity.magnitude * 2.237f;
 
         }
@@ -704,7 +708,8 @@ public class CarControllerNascar : MonoBehaviour
         }
 
         // Lerp clamps its factor to 0..1, so sideways falls from 100 at rest to 10 at a speed of
-        // 50 or more.
+        // 50 MPH or more.
+        speed = playerRigidbody.velocity.magnitude * 2.237f;
         sideways = Mathf.Lerp(100, 10, speed * 0.02f);
         // Steering lock shrinks as speed rises: 600 / speed, kept between 7 and 30. At 40 the lock
         // is 15 degrees, and at 100 it is held at 7. When speed is zero the float division gives

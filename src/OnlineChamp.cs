@@ -120,7 +120,8 @@ public class OnlineChamp : MonoBehaviour {
             if(GuardedPref.GetString("SavedTime", savedCryptoKey, "0") != "0" || (GuardedPref.HasKey("SavedTime", savedCryptoKey) && !GuardedPref.ValidData("SavedTime", savedCryptoKey))) {
                 //checks its valid, as it could be changed offline to get a free time
                 if(GuardedPref.ValidData("SavedTime", savedCryptoKey)) {
-                    PostScore(PostScoreCallBack, true);
+                    // only the saved time is cleared once posted, a championship in progress is kept
+                    PostScore((posted) => { if(posted) { ClearSavedScore(); } }, true);
                 }
                 // possible some from a previous time got messed up before the scoretosend variable clear, clear it so don't get into any loops
                 else {
@@ -245,8 +246,8 @@ public class OnlineChamp : MonoBehaviour {
 
     //saves the new score for when verfifed
     public void PostScoreLater() {
-        // Copies the raw total string without checking it; PostScore validates it later when
-        // sending.
+        // GetString checks the total's hash, so a total edited offline is saved as "0" and never
+        // posted.
         GuardedPref.SetString("SavedTime", GuardedPref.GetString("TotalTime", timeCryptoKey, "0"), savedCryptoKey);
         PlayerPrefs.Save();
         Reset();
@@ -291,15 +292,14 @@ public class OnlineChamp : MonoBehaviour {
             LeaderboardCollection.Public,
             LeaderboardTimeSpan.AllTime,
             (data) => {
-                // An invalid reply leaves the cache unchanged and skips the callback, so a waiting
-                // caller is never notified.
+                // An invalid reply leaves the cache unchanged; a waiting caller is told either way.
                 if(data.Valid) {
                     GuardedPref.SetString("pBScore", data.PlayerScore.value.ToString(), uDCryptoKey);
                     GuardedPref.SetString("pBRank", data.PlayerScore.rank.ToString(), uDCryptoKey);
                     validUserData = data.Valid;
-                    if(doCallback) {
-                        callbackfunc();
-                    }
+                }
+                if(doCallback) {
+                    callbackfunc();
                 }
             });
     }

@@ -33,10 +33,11 @@ public class ResetVehicle : MonoBehaviour
         sec += Time.deltaTime;
         speed = gameObject.GetComponent<AiCarControllerBangerLessParameters>().speed;
 
-        // Update starts a new coroutine every frame while the car is slow after five seconds, so
-        // several resets can follow in a row.
+        // While the car is slow after five seconds Update starts one check, and sec starts over,
+        // so the next check comes five seconds later.
         if (speed <= 1 & sec > 5)
         {
+            sec = 0;
             StartCoroutine(resetcar());
         }
 

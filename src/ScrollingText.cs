@@ -15,8 +15,7 @@ public class ScrollingText : MonoBehaviour {
     public GameObject dots;
 
     /// <summary>
-    /// Fixed at three; topScores needs at least that many, and Update indexes this array by
-    /// topScores.Length.
+    /// Fixed at three; topScores needs at least that many, and only the first three scroll.
     /// </summary>
     RectTransform[] topScoresRect = new RectTransform[3];
     bool move;
@@ -53,7 +52,7 @@ public class ScrollingText : MonoBehaviour {
         if(move) {
             // Movement is frame-rate independent: ScrollSpeed 5 moves 50 units per second.
             float length = 10f * ScrollSpeed * Time.deltaTime;
-            for(int i = 0; i < topScores.Length; i++) {
+            for(int i = 0; i < topScoresRect.Length; i++) {
                 Vector3 temp = topScoresRect[i].localPosition;
                 temp.x -= length;
                 if(temp.x < endPosition) {

@@ -802,6 +802,12 @@ public class shit2 : MonoBehaviour
         {
             StartCoroutine(loosertrack10());
         }
+        // The result is started once: Update stops here, and the coroutine goes on to load the next
+        // scene.
+        if (distance == 102)
+        {
+            enabled = false;
+        }
 
     }
 }

@@ -54,8 +54,8 @@ public class timer : MonoBehaviour {
             // Formats minutes, seconds and milliseconds, for example 75.432 s gives "01:15:432".
             string playerScreen = string.Format("{0:00}:{1:00}:{2:000}", (int)(fullTime / 60), (int)(fullTime % 60), (int)((fullTime * 1000) % 1000));
             string lapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime / 60), (int)(lapTime % 60), (int)((lapTime * 1000) % 1000));
-            // lapTime is updated only while selected. Otherwise it keeps its last value, and that
-            // value is what lastlap copies below.
+            // lapTime is updated only while selected. Otherwise it keeps its last value; lastlap
+            // below is worked out from the clock either way.
             if (lapCount > 0) {
                 lapTime = fullTime - lastFLTime;
             }
@@ -66,7 +66,7 @@ public class timer : MonoBehaviour {
         // Sector2 clears lapcomplete, so only Sector2 followed by the finish line closes a lap.
         // Touching the finish line alone never does.
         if(lapcomplete && checkpoint){
-            lastlap = lapTime;
+            lastlap = fullTime - lastFLTime;
             checkpoint = false;
             lapcomplete = false;
             float lapTime2 = fullTime - lastFLTime;

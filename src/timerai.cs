@@ -44,7 +44,7 @@ public class timerai : MonoBehaviour {
         if(selected){
             string playerScreen = string.Format("{0:00}:{1:00}:{2:000}", (int)(fullTime / 60), (int)(fullTime % 60), (int)((fullTime * 1000) % 1000));
             string lapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime / 60), (int)(lapTime % 60), (int)((lapTime * 1000) % 1000));
-            // lapTime advances only while selected, and lastlap copies whatever value it holds.
+            // lapTime advances only while selected; lastlap is worked out from the clock either way.
             if (lapCount > 0) {
                 lapTime = fullTime - lastFLTime;
             }
@@ -55,7 +55,7 @@ public class timerai : MonoBehaviour {
         // A lap closes only after Sector2 followed by the finish line, since Sector2 clears
         // lapcomplete.
         if(lapcomplete && checkpoint){
-            lastlap = lapTime;
+            lastlap = fullTime - lastFLTime;
             checkpoint = false;
             lapcomplete = false;
             float lapTime2 = fullTime - lastFLTime;

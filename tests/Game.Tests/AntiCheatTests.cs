@@ -23,6 +23,13 @@ public class AntiCheatTests : SceneTest
 
         Assert.Equal("none", GuardedPref.GetString("pBTime", "pbkey", "none"));
         Assert.False(GuardedPref.ValidData("pBTime", "pbkey"));
+
+        foreach (string edited in new[] { "83456", "AAA=" })
+        {
+            PlayerPrefs.SetString(stored, edited);
+            Assert.Equal("none", GuardedPref.GetString("pBTime", "pbkey", "none"));
+            Assert.False(GuardedPref.ValidData("pBTime", "pbkey"));
+        }
     }
 
     [Fact]
@@ -86,6 +93,7 @@ public class AntiCheatTests : SceneTest
         value--;
         Assert.Equal(41, (int)value);
         Assert.True(value.IsValid());
+        Assert.True(((GuardedInt)(-5)).IsValid());
 
         GuardedInt other = 41;
         other.SetNewKey();

@@ -96,6 +96,10 @@ public class CarTests : SceneTest
         Run(0.5f);
         Assert.False(car.Brake);
         Assert.Equal(0f, car.rearLeftWheel.motorTorque);
+        body.velocity = new Vector3(0, 0, 20);
+        Run(0.25f);
+        Assert.True(car.Brake);
+        Assert.Equal("45 MPH", car.mphText.text);
     }
 
     [Fact]
@@ -129,6 +133,9 @@ public class CarTests : SceneTest
         Run(0.5f);
         Assert.Equal(new Vector3(10, 0, 0), car.transform.position);
         Assert.Equal(Quaternion.Euler(0, 90, 0), car.transform.rotation);
+        car.transform.position = new Vector3(45, 0, 0);
+        Run(1f);
+        Assert.Equal(45f, car.transform.position.x);
 
         Host.Reset();
         car = AiCar(Point(0, 50));
@@ -233,10 +240,21 @@ public class CarTests : SceneTest
             Run(0.25f);
             Assert.False(car.Navigate || car.GetComponent<WaypointProgressTrackerBanger>().enabled);
             Assert.Equal((-4f, side > 0 ? -1f : 1f), (car.verticalInput, car.horizontalInput));
+            Run(1.5f);
+            Assert.True(car.Navigate);
+            Run(0.25f);
+            Assert.False(car.Navigate);
             car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 5);
             Run(1f);
             Assert.True(car.Navigate && car.GetComponent<WaypointProgressTrackerBanger>().enabled);
         }
+
+        Host.Reset();
+        AiCarControllerBangertestBD rolling = DamageCar(4);
+        Activate(rolling);
+        rolling.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 2);
+        Run(20.5f);
+        Assert.True(rolling.Navigate);
     }
 
     [Fact]
@@ -248,6 +266,7 @@ public class CarTests : SceneTest
         car.finished = true;
         Run(0.5f);
         Assert.Equal((-0.5f, 10f), (car.verticalInput, car.steeringSensitivity));
+        Assert.Equal("22 MPH", car.mphText.text);
         car.GetComponent<Rigidbody>().velocity = Vector3.zero;
         Run(0.5f);
         Assert.Equal((0f, 0f), (car.engineTorque, car.originalpower));
@@ -268,7 +287,6 @@ public class CarTests : SceneTest
         CarControllerNascar car = Build<CarControllerNascar>("car");
         car.mobileInput = mobile;
         car.hitcollision = 100;
-        car.offroad = 7;
         car.dirtSmoke.AddComponent<ParticleSystem>();
         car.fire.SetActive(false);
         car.reset1.position = new Vector3(10, 0, 0);
@@ -302,6 +320,9 @@ public class CarTests : SceneTest
         Assert.Equal(600f / (20 * 2.237f), car.frontLeftWheel.steerAngle, 3);
         Assert.Equal(0.1f, car.GetComponent<Rigidbody>().drag);
         Assert.Equal(3.2f, car.GetComponent<Rigidbody>().angularDrag, 4);
+        car.gameObject.SendMessage("FixedUpdate", null);
+        car.gameObject.SendMessage("FixedUpdate", null);
+        Assert.Equal(600f / (20 * 2.237f), car.frontLeftWheel.steerAngle, 3);
     }
 
     [Fact]
@@ -397,5 +418,8 @@ public class CarTests : SceneTest
         Assert.Equal(Vector3.zero, car.transform.position);
         Run(1f);
         Assert.Equal(new Vector3(20, 0, 0), car.transform.position);
+        car.transform.position = new Vector3(25, 0, 0);
+        Run(1f);
+        Assert.Equal(25f, car.transform.position.x);
     }
 }

@@ -148,13 +148,15 @@ public class OnlineTests : SceneTest
 
         champ.PostScoreLater();
         Assert.Equal(0, champ.currentLevel);
+        champ.SetTime(50000);
         PlayGamesPlatform.Instance.offline = false;
         end.SignIn();
         Run(0.25f);
-        Assert.Equal("Race <size=22><b>1/3</b></size>", end.endInfo.text.Substring(end.endInfo.text.LastIndexOf("Race")));
+        Assert.Equal("Race <size=22><b>2/3</b></size>", end.endInfo.text.Substring(end.endInfo.text.LastIndexOf("Race")));
         Run(0.25f);
         Assert.Equal(186000, PlayerScore(board));
         Assert.Equal("0", GuardedPref.GetString("SavedTime", "sk"));
+        Assert.Equal((1, "00:50.00"), (champ.currentLevel, champ.currentOverallTime));
     }
 
     [Fact]

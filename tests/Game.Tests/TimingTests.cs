@@ -94,22 +94,24 @@ public class TimingTests : SceneTest
     public void LapTimersKeepTheLastAndTheBestLap()
     {
         timer player = Build<timer>("player");
+        timer other = Build<timer>("other");
         timerai ai = Build<timerai>("ai");
-        player.selected = ai.selected = true;
-        Activate(player, ai);
+        player.selected = true;
+        Activate(player, other, ai);
         Run(1f);
-        Touch("finishline", player, ai);
+        Touch("finishline", player, other, ai);
         Run(10f);
-        Touch("finishline", player, ai);
+        Touch("finishline", player, other, ai);
         Run(10f);
         Assert.Equal((0f, 500f), (player.lastlap, player.bestTime));
-        Lap(10f, player, ai);
+        Lap(10f, player, other, ai);
         Assert.Equal((30f, 30f), (player.lastlap, player.bestTime));
-        Lap(20f, player, ai);
+        Lap(20f, player, other, ai);
         Assert.Equal((20f, 20f), (player.lastlap, player.bestTime));
         Assert.Equal((20f, 20f), (ai.lastlap, ai.bestTime));
-        Lap(40f, player, ai);
+        Lap(40f, player, other, ai);
         Assert.Equal((40f, 20f), (player.lastlap, player.bestTime));
+        Assert.Equal((40f, 20f), (other.lastlap, other.bestTime));
         Assert.Equal((40f, 20f), (ai.lastlap, ai.bestTime));
         Run(0.25f);
         Assert.Equal("40.000 Last Lap", player.fastest.text);

@@ -158,11 +158,11 @@ namespace AntiCheat.GuardedTypes
 		#region Operators
 		/// <summary>
 		/// honeypot keeps value * 0.001 in plain form. This returns false when it no longer matches
-		/// the decrypted value.
+		/// the decrypted value; it is rounded back, as the float product can fall just short.
 		/// </summary>
 		public bool IsValid()
 		{
-			if(Mathf.FloorToInt(honeypot*1000) != InternalDecrypt())
+			if(Mathf.RoundToInt(honeypot*1000) != InternalDecrypt())
 			{
 				return false;
 			}

@@ -49,8 +49,17 @@ namespace AntiCheat.GuardedTypes
 			}
 			
 			// Stored layout is base64 of [encrypted UTF-8 bytes][4-byte hash, low byte first].
-			byte[] encrypedData = Convert.FromBase64String(PlayerPrefs.GetString(EncryptKey(key, cryptoKey)));
+			byte[] encrypedData;
+			try {
+				encrypedData = Convert.FromBase64String(PlayerPrefs.GetString(EncryptKey(key, cryptoKey)));
+			}
+			catch (FormatException) {	// Not base64, so it was edited by hand
+				return defaultValue;
+			}
 			int encrypedLength = encrypedData.Length;
+			if (encrypedLength < 4) {	// Too short to hold the hash
+				return defaultValue;
+			}
 			
 			
 			// Get hash in ecnrypted data. This is used to check it the where data has been tampered with
@@ -206,8 +215,17 @@ namespace AntiCheat.GuardedTypes
 				return false;
 			}
 			
-			byte[] encrypedData = Convert.FromBase64String(PlayerPrefs.GetString(EncryptKey(key, cryptoKey)));
+			byte[] encrypedData;
+			try {
+				encrypedData = Convert.FromBase64String(PlayerPrefs.GetString(EncryptKey(key, cryptoKey)));
+			}
+			catch (FormatException) {	// Not base64, so it was edited by hand
+				return false;
+			}
 			int encrypedLength = encrypedData.Length;
+			if (encrypedLength < 4) {	// Too short to hold the hash
+				return false;
+			}
 			
 			
 			// Get hash in ecnrypted data. This is used to check it the where data has been tampered with
