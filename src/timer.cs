@@ -66,10 +66,10 @@ public class timer : MonoBehaviour {
         // Sector2 clears lapcomplete, so only Sector2 followed by the finish line closes a lap.
         // Touching the finish line alone never does.
         if(lapcomplete && checkpoint){
-            lastlap = fullTime - lastFLTime;
+            float lapTime2 = fullTime - lastFLTime;
+            lastlap = lapTime2;
             checkpoint = false;
             lapcomplete = false;
-            float lapTime2 = fullTime - lastFLTime;
             lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime2 / 60), (int)(lapTime2 % 60), (int)((lapTime2 * 1000) % 1000));
 
             if (bestTime > lastlap) {
