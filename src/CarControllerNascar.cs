@@ -335,7 +335,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a1 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset1.position;
             transform.rotation = reset1.rotation;
             crash = false;
@@ -345,7 +344,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a2 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset2.position;
             transform.rotation = reset2.rotation;
             crash = false;
@@ -355,7 +353,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a3 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset3.position;
             transform.rotation = reset3.rotation;
             crash = false;
@@ -365,7 +362,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a4 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset4.position;
             transform.rotation = reset4.rotation;
             crash = false;
@@ -375,7 +371,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a5 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset5.position;
             transform.rotation = reset5.rotation;
             crash = false;
@@ -385,7 +380,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a6 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset6.position;
             transform.rotation = reset6.rotation;
             crash = false;
@@ -395,7 +389,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a7 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset7.position;
             transform.rotation = reset7.rotation;
             crash = false;
@@ -405,7 +398,6 @@ public class CarControllerNascar : MonoBehaviour
         if (a8 && crash == true)
         {
             enginestartAudio.Play();
-            Vector3 startPos = transform.position;
             transform.position = reset8.position;
             transform.rotation = reset8.rotation;
             crash = false;

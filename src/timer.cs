@@ -51,9 +51,6 @@ public class timer : MonoBehaviour {
         }
         fullTime = Time.time - startTime;
         if(selected){
-            // Formats minutes, seconds and milliseconds, for example 75.432 s gives "01:15:432".
-            string playerScreen = string.Format("{0:00}:{1:00}:{2:000}", (int)(fullTime / 60), (int)(fullTime % 60), (int)((fullTime * 1000) % 1000));
-            string lapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime / 60), (int)(lapTime % 60), (int)((lapTime * 1000) % 1000));
             // lapTime is updated only while selected. Otherwise it keeps its last value; lastlap
             // below is worked out from the clock either way.
             if (lapCount > 0) {
@@ -70,6 +67,7 @@ public class timer : MonoBehaviour {
             lastlap = lapTime2;
             checkpoint = false;
             lapcomplete = false;
+            // Formats minutes, seconds and milliseconds, for example 75.432 s gives "01:15:432".
             lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime2 / 60), (int)(lapTime2 % 60), (int)((lapTime2 * 1000) % 1000));
 
             if (bestTime > lastlap) {

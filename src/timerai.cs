@@ -42,8 +42,6 @@ public class timerai : MonoBehaviour {
         }
         fullTime = Time.time - startTime;
         if(selected){
-            string playerScreen = string.Format("{0:00}:{1:00}:{2:000}", (int)(fullTime / 60), (int)(fullTime % 60), (int)((fullTime * 1000) % 1000));
-            string lapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime / 60), (int)(lapTime % 60), (int)((lapTime * 1000) % 1000));
             // lapTime advances only while selected; lastlap is worked out from the clock either way.
             if (lapCount > 0) {
                 lapTime = fullTime - lastFLTime;
