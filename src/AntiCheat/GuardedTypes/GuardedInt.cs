@@ -131,8 +131,7 @@ namespace AntiCheat.GuardedTypes
 				honeypot = 0;
 				init = true;
 			}
-			int decrypted = Decrypt(guardedValue, currentKey);
-			return decrypted;
+			return Decrypt(guardedValue, currentKey);
 		}
 		#endregion Decritption
 		#region HELPER/SUPPORT METHODS
@@ -145,13 +144,11 @@ namespace AntiCheat.GuardedTypes
 		{
 			if (UnityEngine.Random.value > 0.5f)
 			{
-				var newOffset = UnityEngine.Random.Range(100000 - value, 999999 - value);
-				return newOffset;
+				return UnityEngine.Random.Range(100000 - value, 999999 - value);
 			}
 			else
 			{
-				var newOffset = UnityEngine.Random.Range(-999999 - value, -100000 - value);
-				return newOffset;
+				return UnityEngine.Random.Range(-999999 - value, -100000 - value);
 			}
 		}
 		#endregion

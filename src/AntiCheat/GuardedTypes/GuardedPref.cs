@@ -27,8 +27,7 @@ namespace AntiCheat.GuardedTypes
 					
 			// The key name uses cryptoKey alone, but the data uses the mixed key. Reading needs
 			// the same cryptoKey and the same default key.
-			string newCryptoKey = MixKey (cryptoKey);	// Crazy mixing to make data more secure;
-			PlayerPrefs.SetString(EncryptKey (key, cryptoKey), EncryptData (data, newCryptoKey));
+			PlayerPrefs.SetString(EncryptKey (key, cryptoKey), EncryptData (data, MixKey (cryptoKey)));	// Crazy mixing to make data more secure;
 			
 		}
 		
@@ -84,8 +83,7 @@ namespace AntiCheat.GuardedTypes
 				return defaultValue;
 			}
 			else {
-				string convertedData = Encoding.UTF8.GetString(rawData);
-				return convertedData;
+				return Encoding.UTF8.GetString(rawData);
 			}
 		}
 
@@ -113,7 +111,6 @@ namespace AntiCheat.GuardedTypes
 	// Create new mixed cryptoKey
 	// =====================================================
 	public static string MixKey(string key) {
-			string newCryptoKey;
 			
 			// Characters are interleaved, and the longer key's tail follows. Example: key "ab"
 			// with default "XYZ" gives "aXbYZ".
@@ -130,15 +127,13 @@ namespace AntiCheat.GuardedTypes
 				}
 			}
 			
-			newCryptoKey = mixedCryptoKey.ToString();			
-			return newCryptoKey;	// return the mixed up key
+			return mixedCryptoKey.ToString();	// return the mixed up key
 		}
 		
 // Check to see if a saved pref exists!!!
  public static bool HasKey(string key, string cryptoKey)
         {
-            string ek = GuardedPref.EncryptKey(key, cryptoKey);
-            return PlayerPrefs.HasKey(ek);
+            return PlayerPrefs.HasKey(EncryptKey(key, cryptoKey));
         }
 		
 
@@ -189,9 +184,7 @@ namespace AntiCheat.GuardedTypes
 			System.Buffer.BlockCopy(dataHashInBytes, 0, outputBytes, encryptedLength, 4);
 		
         	// Convert to b64 string and return
-			string dataToSave = Convert.ToBase64String(outputBytes);
-					
-			return dataToSave;
+			return Convert.ToBase64String(outputBytes);
 		}	
 		
 		// Decrypt the data
@@ -199,8 +192,7 @@ namespace AntiCheat.GuardedTypes
 		static byte[] DecryptData(byte[] encryptedData, string cryptoKey) {
 			
 			string data = Encoding.UTF8.GetString(encryptedData);
-			string decryptedData = GuardedString.EncryptDecrypt(data, cryptoKey);
-			return Encoding.UTF8.GetBytes(decryptedData);
+			return Encoding.UTF8.GetBytes(GuardedString.EncryptDecrypt(data, cryptoKey));
 			
 		}	
 		#endregion
@@ -241,7 +233,7 @@ namespace AntiCheat.GuardedTypes
 			// Using the xxHASH algorithm to get a unique hash of the data
 			uint dataHash = xxHash.CalculateHash(rawData, rawData.Length, 0);
 
-			return (dataHash != hashInData) ? false : true;
+			return dataHash == hashInData;
 			
 		}
 	
