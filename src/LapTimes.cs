@@ -34,7 +34,7 @@ public class LapTimes : MonoBehaviour {
         if(GuardedPref.ValidData("OnlineMode", modeKey)) {
             // If the stored mode is missing or fails its check, mode stays at its default, so
             // neither mode 1 nor mode 2 behaviour applies.
-            mode = (GuardedInt)Int32.Parse(GuardedPref.GetString("OnlineMode", modeKey, "0")); //0 if these don't work
+            mode = Int32.Parse(GuardedPref.GetString("OnlineMode", modeKey, "0")); //0 if these don't work
         }
         // Each guarded value gets its key before its first assignment below.
         bestLapTime.SetNewKey();
@@ -43,12 +43,12 @@ public class LapTimes : MonoBehaviour {
         totalTime.SetNewKey();
 
         // no valid key at start
-        bestLapTime = (GuardedInt)Int32.MaxValue;
+        bestLapTime = Int32.MaxValue;
         currentLap.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
         lastLap.text = String.Format("{0:00}:{0:00}.{0:00}", "--");
 
         //shows the personal best time from the start
-        if((int)mode == 1 && GuardedPref.HasKey(pBKey, pBCryptoKey) && GuardedPref.ValidData(pBKey, pBCryptoKey)) {
+        if(mode == 1 && GuardedPref.HasKey(pBKey, pBCryptoKey) && GuardedPref.ValidData(pBKey, pBCryptoKey)) {
             bestLap.text = ScoreToString(Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString())));
         }
         else {
@@ -64,40 +64,40 @@ public class LapTimes : MonoBehaviour {
         if(timer) {
             // Each frame's elapsed time is floored to milliseconds, so totals can run slightly
             // under real time at high frame rates.
-            totalTime = (GuardedInt)((int)totalTime + Mathf.FloorToInt(Time.deltaTime * 1000));
+            totalTime = totalTime + Mathf.FloorToInt(Time.deltaTime * 1000);
             if(total != null) {
-                int mn = ((int)totalTime / 1000 / 60) % 60;
-                int sc = ((int)totalTime / 1000) % 60;
-                int ms = ((int)totalTime / 10) % 100;
+                int mn = (totalTime / 1000 / 60) % 60;
+                int sc = (totalTime / 1000) % 60;
+                int ms = (totalTime / 10) % 100;
                 total.text = String.Format("{0:00}:{1:00}.{2:00}", mn, sc, ms);
             }
 
             // Current lap is derived from total minus completed laps rather than counted
             // separately, so the two can never drift apart.
-            currentLapTime = (GuardedInt)((int)totalTime - (int)totalLapTime); //This is important
+            currentLapTime = totalTime - totalLapTime; //This is important
 
-            currentLap.text = ScoreToString((int)currentLapTime);
+            currentLap.text = ScoreToString(currentLapTime);
         }
     }
 
     public void EndOFLap() {
         if(timer) {
             // Reset Timers
-            totalLapTime = (GuardedInt)((int)totalLapTime + (int)currentLapTime);
-            lastLapTime = (int)currentLapTime;
+            totalLapTime = totalLapTime + currentLapTime;
+            lastLapTime = currentLapTime;
 
             //change last lap text
             lastLap.text = ScoreToString(lastLapTime);
 
             // checks to see if time is faster than best time and sets textbox if so
-            if((int)currentLapTime < (int)bestLapTime) {
+            if(currentLapTime < bestLapTime) {
                 // need this check so that if it hacks all variables are set and can't change individualy
                 if(currentLapTime.IsValid() && totalTime.IsValid() && totalLapTime.IsValid()) {
                     bestLapTime = currentLapTime;
                 }
                 bestLap.text = currentLap.text;
             }
-            currentLapTime = (GuardedInt)0;
+            currentLapTime = 0;
         }
     }
 
@@ -114,14 +114,14 @@ public class LapTimes : MonoBehaviour {
     /// compares against Int32.MaxValue.
     /// </summary>
     public bool NewBestTimeSet() {
-        if((int)mode == 1 && bestLapTime.IsValid()) {
-            if((int)bestLapTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
+        if(mode == 1 && bestLapTime.IsValid()) {
+            if(bestLapTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
                 GuardedPref.SetString(pBKey, bestLapTime.ToString(), pBCryptoKey);
                 return true;
             }
         }
-        if((int)mode == 2 && totalTime.IsValid()) {
-            if((int)totalTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
+        if(Mode == RaceMode.Shootout && totalTime.IsValid()) {
+            if(totalTime < Int32.Parse(GuardedPref.GetString(pBKey, pBCryptoKey, Int32.MaxValue.ToString()))) {
                 GuardedPref.SetString(pBKey, totalTime.ToString(), pBCryptoKey);
                 return true;
             }
@@ -130,16 +130,16 @@ public class LapTimes : MonoBehaviour {
     }
 
     public void PostScore() {
-        if((int)mode == 1) {
+        if(mode == 1) {
             if(PlayGamesPlatform.Instance.localUser.authenticated && bestLapTime.IsValid()) {
-                PlayGamesPlatform.Instance.ReportScore((int)bestLapTime, leaderboard, (sucssecse) => {
+                PlayGamesPlatform.Instance.ReportScore(bestLapTime, leaderboard, (success) => {
                     return;
                 });
             }
         }
-        else if((int)mode == 2) {
+        else if(Mode == RaceMode.Shootout) {
             if(PlayGamesPlatform.Instance.localUser.authenticated && totalTime.IsValid()) {
-                PlayGamesPlatform.Instance.ReportScore((int)totalTime, leaderboard, (sucssecse) => {
+                PlayGamesPlatform.Instance.ReportScore(totalTime, leaderboard, (success) => {
                     return;
                 });
             }
@@ -165,7 +165,7 @@ public class LapTimes : MonoBehaviour {
     }
     public string ShootoutCurrent {
         get {
-            return ScoreToString((int)totalTime);
+            return ScoreToString(totalTime);
         }
     }
 
