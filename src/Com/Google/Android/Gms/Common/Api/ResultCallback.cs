@@ -6,6 +6,6 @@ namespace Com.Google.Android.Gms.Common.Api {
     /// Callback receiving a result whose type must implement Result.
     /// </summary>
     public interface ResultCallback<R> where R : Result {
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
