@@ -63,12 +63,11 @@ public class timer : MonoBehaviour {
         // Sector2 clears lapcomplete, so only Sector2 followed by the finish line closes a lap.
         // Touching the finish line alone never does.
         if(lapcomplete && checkpoint){
-            float lapTime2 = fullTime - lastFLTime;
-            lastlap = lapTime2;
+            lastlap = fullTime - lastFLTime;
             checkpoint = false;
             lapcomplete = false;
             // Formats minutes, seconds and milliseconds, for example 75.432 s gives "01:15:432".
-            lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime2 / 60), (int)(lapTime2 % 60), (int)((lapTime2 * 1000) % 1000));
+            lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lastlap / 60), (int)(lastlap % 60), (int)((lastlap * 1000) % 1000));
 
             if (bestTime > lastlap) {
                 bestTime = lastlap;

@@ -53,11 +53,10 @@ public class timerai : MonoBehaviour {
         // A lap closes only after Sector2 followed by the finish line, since Sector2 clears
         // lapcomplete.
         if(lapcomplete && checkpoint){
-            float lapTime2 = fullTime - lastFLTime;
-            lastlap = lapTime2;
+            lastlap = fullTime - lastFLTime;
             checkpoint = false;
             lapcomplete = false;
-            lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lapTime2 / 60), (int)(lapTime2 % 60), (int)((lapTime2 * 1000) % 1000));
+            lastLapTimeString = string.Format("{0:00}:{1:00}:{2:000}", (int)(lastlap / 60), (int)(lastlap % 60), (int)((lastlap * 1000) % 1000));
 
             // bestTime starts at 500 s, so the first lap under that becomes the best.
             if (bestTime > lastlap) {
